@@ -1,0 +1,44 @@
+/*
+ * Quits the application one second after finding a listed menu fruit tagged Bomb; ActiveButtons
+ * marks every listed fruit active and enables it again.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Exit : MonoBehaviour
+{
+    public FruitUI[] fruitSprite;
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Only the tag is checked, not whether the fruit was cut, so any Bomb-tagged entry starts
+        // the quit.
+        for(int i =0; i < fruitSprite.Length; i++)
+        {
+            if(fruitSprite[i].gameObject.CompareTag("Bomb"))
+            {
+                StartCoroutine(ExitGame());
+            }
+        }
+    }
+     public void ActiveButtons()
+    {
+        
+        foreach(FruitUI fruits in fruitSprite)
+        {
+            fruits.GetActive(true);
+            fruits.gameObject.SetActive(true);
+        }
+    }
+    IEnumerator ExitGame()
+    {
+        yield return new WaitForSeconds(1);
+        Application.Quit();
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class SplashInfo : MonoBehaviour 
+{
+	
+	private SpriteRenderer spriteRend;
+	private float alpth = 1f;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		spriteRend = GetComponent<SpriteRenderer>();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		alpth -= (Time.deltaTime / 2);
+		spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, alpth);
+		
+		if (alpth <= 0)
+		{
+			Destroy(gameObject);
+		}
+		
+	}
+}
