@@ -1,5 +1,5 @@
 /*
- * Quits the application one second after finding a listed menu fruit tagged Bomb; ActiveButtons
+ * Quits the application one second after a listed menu fruit tagged Bomb is cut; ActiveButtons
  * marks every listed fruit active and enables it again.
  */
 using System.Collections;
@@ -17,11 +17,10 @@ public class Exit : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Only the tag is checked, not whether the fruit was cut, so any Bomb-tagged entry starts
-        // the quit.
+        // A Bomb-tagged fruit that MouseUI has cut starts the quit.
         for(int i =0; i < fruitSprite.Length; i++)
         {
-            if(fruitSprite[i].gameObject.CompareTag("Bomb"))
+            if(!fruitSprite[i].isActive && fruitSprite[i].gameObject.CompareTag("Bomb"))
             {
                 StartCoroutine(ExitGame());
             }

@@ -41,6 +41,10 @@ public class FruitManager : MonoBehaviour
     void Start()
     {
         useBomb = true;
+        // The store saves a bought super fruit as SuperFruit1 (timer), 2 (slow) and 3 (killer).
+        isFruitTimer = PlayerPrefs.GetInt("SuperFruit" + 1) != 0;
+        isFruitSlow = PlayerPrefs.GetInt("SuperFruit" + 2) != 0;
+        isFruitKiller = PlayerPrefs.GetInt("SuperFruit" + 3) != 0;
         // timeSuperFruit and timeSuperKiller both start at 0, so this picks a value between -2 and
         // 0, and both super-fruit checks fire on the first live frame.
         timeSuperFruit = Random.Range(timeSuperFruit - 2f, timeSuperFruit );

@@ -190,7 +190,7 @@ public class Shop : MonoBehaviour
 			}
 			else                                                       //else if item is FREE
 			{
-				current.textPrice.text = items[i].textSold;            //SET Text for button
+				current.textPrice.text = textFree;                     //SET Text for button
 				current.textPrice.color = colorFree;                   //SET Text color for BUTTON
 			}
 		}
