@@ -164,7 +164,7 @@ public static class Scenes
             MenuFruit("Level_0", "Level", -4, 0, fruits, Color.green),
             MenuFruit("Level_1", "Level", -1.5f, 0, fruits, Color.red),
             MenuFruit("Store", "Store", 1.5f, 0, fruits, Color.cyan),
-            MenuFruit("Credits", "Credits", 4, 0, fruits, Color.white),
+            MenuFruit("Credits", "Credits", 4, 0, fruits, new Color(1, 1, 0)),
             MenuFruit("Bomb", "Bomb", 0, -3, fruits, Color.red),
         };
         Text title = Label("Title", "Fruit Slicing", 0, 3.5f);
