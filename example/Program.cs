@@ -64,7 +64,7 @@ public static class Scenes
     {
         GameObject g = Label(name, name, x, y, parent).gameObject;
         g.AddComponent<Image>();
-        g.AddComponent<Button>().onClick.AddListener(() => onClick());
+        g.AddComponent<Button>().onClick.AddListener(onClick);
     }
 
     // The effects that every fruit shares: the burst, the splash and the cut piece.

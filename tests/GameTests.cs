@@ -47,6 +47,14 @@ public class GameTests
         Input.leftButton = false;
     }
 
+    static void QuitsOneSecondLater()
+    {
+        Engine.Run(0.9f);
+        Assert.False(Engine.quit);
+        Engine.Run(0.2f);
+        Assert.True(Engine.quit);
+    }
+
     static FruitManager Level()
     {
         Engine.Load(1);
@@ -116,10 +124,7 @@ public class GameTests
     {
         Engine.Load(0);
         Press("Bomb");
-        Engine.Run(0.9f);
-        Assert.False(Engine.quit);
-        Engine.Run(0.2f);
-        Assert.True(Engine.quit);
+        QuitsOneSecondLater();
     }
 
     [Fact]
@@ -334,10 +339,7 @@ public class GameTests
         GameManager.instance.gameOver = true;
         Engine.Run(1.1f);
         Press("Quit");
-        Engine.Run(0.9f);
-        Assert.False(Engine.quit);
-        Engine.Run(0.2f);
-        Assert.True(Engine.quit);
+        QuitsOneSecondLater();
         Click("Restart");
         Engine.Frame();
         Assert.Equal(0, Application.loadedLevel);
