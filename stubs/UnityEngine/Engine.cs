@@ -44,19 +44,19 @@ namespace UnityEngine
             frame++;
             Input.NextFrame();
             Physics2D.Step();
-            foreach (var m in Live())
+            foreach (var m in Active<MonoBehaviour>())
                 if (Runs(m) && !m.started)
                 {
                     m.started = true;
                     Send(m, "Start");
                 }
-            foreach (var m in Live())
+            foreach (var m in Active<MonoBehaviour>())
                 if (Runs(m))
                     Send(m, "Update");
             foreach (var c in coroutines.ToList())
                 if (c.owner.destroyed || Time.time >= c.wakeAt && !c.Step())
                     coroutines.Remove(c);
-            foreach (var m in Live())
+            foreach (var m in Active<MonoBehaviour>())
                 if (Runs(m))
                     Send(m, "LateUpdate");
             foreach (var d in destroying.Where(d => d.at <= Time.time).ToList())
@@ -98,7 +98,6 @@ namespace UnityEngine
         internal static IEnumerable<T> Active<T>() => Scene.SelectMany(g => g.components.OfType<T>())
             .Where(c => !(c is Behaviour b) || b.enabled).ToList();
 
-        static List<MonoBehaviour> Live() => Active<MonoBehaviour>().ToList();
         static bool Runs(MonoBehaviour m) => m.enabled && !m.destroyed && m.gameObject.activeInHierarchy;
 
         internal static void Send(MonoBehaviour m, string message, params object[] args)
