@@ -9,6 +9,7 @@ using UnityEngine;
 public class BossFruit : MonoBehaviour
 {
     Rigidbody2D rb;
+    bool isDying = false;
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
@@ -28,13 +29,16 @@ public class BossFruit : MonoBehaviour
                 rb.drag = 5;
             }
             GameManager.instance.effectCamera = true;
+            if(!isDying)
+            {
+                StartCoroutine(DeadForTime());
+            }
         }
-       
-       StartCoroutine(DeadForTime());
     }
 
     IEnumerator DeadForTime()
     {
+        isDying = true;
         yield return new WaitForSeconds(4);
         GetComponent<FruitInformation>().maxHealth =0;
     }

@@ -9,6 +9,7 @@ using UnityEngine;
 public class Exit : MonoBehaviour
 {
     public FruitUI[] fruitSprite;
+    bool isClosing = false;
     void Start()
     {
         
@@ -20,7 +21,7 @@ public class Exit : MonoBehaviour
         // A Bomb-tagged fruit that MouseUI has cut starts the quit.
         for(int i =0; i < fruitSprite.Length; i++)
         {
-            if(!fruitSprite[i].isActive && fruitSprite[i].gameObject.CompareTag("Bomb"))
+            if(!fruitSprite[i].isActive && fruitSprite[i].gameObject.CompareTag("Bomb") && !isClosing)
             {
                 StartCoroutine(ExitGame());
             }
@@ -37,6 +38,7 @@ public class Exit : MonoBehaviour
     }
     IEnumerator ExitGame()
     {
+        isClosing = true;
         yield return new WaitForSeconds(1);
         Application.Quit();
     }

@@ -18,6 +18,7 @@ public class MainMenu : MonoBehaviour
     public GameObject uiCredits;
     public FruitUI[] fruitSprite;
     public int level_0, level_1;
+    bool isClosing = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -38,11 +39,11 @@ public class MainMenu : MonoBehaviour
                 {
                     // nameButton must match exactly; a Level fruit with any other name does
                     // nothing.
-                    if(fruitSprite[i].nameButton == "Level_0")//Fruit Havea nameButton row matching with this function, active the index 0 of build setting and load
+                    if(fruitSprite[i].nameButton == "Level_0" && !isClosing)//Fruit Havea nameButton row matching with this function, active the index 0 of build setting and load
                     {
                         StartCoroutine(LoadLevel(level_0));
                     }
-                    if(fruitSprite[i].nameButton == "Level_1")
+                    if(fruitSprite[i].nameButton == "Level_1" && !isClosing)
                     {
                         StartCoroutine(LoadLevel(level_1));
                     }
@@ -54,7 +55,7 @@ public class MainMenu : MonoBehaviour
                     uiStore.SetActive(true);
                 }
 
-                if(fruitSprite[i].gameObject.CompareTag("Bomb"))//Click Bomb and Exit Game
+                if(fruitSprite[i].gameObject.CompareTag("Bomb") && !isClosing)//Click Bomb and Exit Game
                 {
                     StartCoroutine(ExitGame());
                 }
@@ -91,6 +92,7 @@ public class MainMenu : MonoBehaviour
     }
     IEnumerator LoadLevel(int i)
     {
+        isClosing = true;
         uiSprites.SetActive(false);
         yield return new WaitForSeconds(0.5f);
         // The scene loads half a second after the sprite panel is hidden.
@@ -99,6 +101,7 @@ public class MainMenu : MonoBehaviour
 
     IEnumerator ExitGame()
     {
+        isClosing = true;
          uiSprites.SetActive(false);
         yield return new WaitForSeconds(1);
         Application.Quit();

@@ -93,9 +93,9 @@ public class Shop : MonoBehaviour
 				BuyItem(thisItem);                         //if item not sold than do sell
 			});
 
-			UpdateItemState(thisItem);                     //update item (settings for item)
 			DeleteAllSave(item);                           //delete all saves if you want
 			DeleteItem(thisItem);                          //delete this item if you need
+			UpdateItemState(thisItem);                     //update item (settings for item)
 
 			counter++;                                     //next....
 		}
@@ -179,7 +179,7 @@ public class Shop : MonoBehaviour
 					}
 					else                                                //If price not bigger than current coins
 					{
-						current.textPrice.color = colorSell;            //SET Text color for BUTTON
+						current.textPrice.color = colorSold;            //SET Text color for BUTTON
 					}
 				}
 

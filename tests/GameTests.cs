@@ -317,14 +317,19 @@ public class GameTests
     {
         FruitManager manager = Level();
         GameObject boss = Object.Instantiate(manager.boosFruit[0].gameObject, manager.transform.position, Quaternion.identity);
-        boss.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 10);
+        Rigidbody2D body = boss.GetComponent<Rigidbody2D>();
+        body.gravityScale = 0;
+        Engine.Run(4.5f);
+        Assert.False(boss == null);
+        body.gravityScale = 1;
+        body.velocity = new Vector2(0, 10);
         Engine.Run(2);
-        Assert.Equal(0, boss.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.Equal(0, body.gravityScale);
         Assert.True(boss.transform.position.y > -3);
         Assert.InRange(Camera.main.orthographicSize, 3, 3.1f);
-        Engine.Run(1.9f);
+        Engine.Run(2.2f);
         Assert.False(boss == null);
-        Engine.Run(0.2f);
+        Engine.Run(0.3f);
         Assert.True(boss == null);
         Assert.Equal(2, Count("Piece"));
     }
