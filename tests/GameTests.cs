@@ -316,9 +316,8 @@ public class GameTests
     public void BossHoversWhileTheCameraZoomsAndIsCutFourSecondsLater()
     {
         FruitManager manager = Level();
-        GameObject boss = Object.Instantiate(manager.boosFruit[0].gameObject, manager.transform.position, Quaternion.identity);
+        FruitInformation boss = Hold(manager.boosFruit[0], 0, -6);
         Rigidbody2D body = boss.GetComponent<Rigidbody2D>();
-        body.gravityScale = 0;
         Engine.Run(4.5f);
         Assert.False(boss == null);
         body.gravityScale = 1;
