@@ -178,7 +178,7 @@ public class FruitManager : MonoBehaviour
         int fruit = Random.Range(0, fruits.Length);
             float speedFruit = Random.Range(minSpeed, maxSpeed);
             // Integer torque from -70 to 69 before speedRotate scaling.
-            float rotation = Mathf.RoundToInt(Random.Range(-70,70)); 
+            float rotation = Random.Range(-70,70); 
             GameObject shoot = Instantiate(fruits[fruit].gameObject, points[point].position, points[point].rotation);
             shoot.GetComponent<Rigidbody2D>().velocity = points[point].up * speedFruit;
             shoot.GetComponent<Rigidbody2D>().AddTorque(rotation * speedRotate);

@@ -106,7 +106,7 @@ public class FruitUI : MonoBehaviour
         // right, the angle is about -90, which turns up toward +x.
         float result = g.transform.position.x - pos.x - 0.1f;
         float result2 = g.transform.position.y - pos.y - 0.1f;
-        float size = Mathf.Atan2(result,-result2) * 180 / Mathf.PI;;//Euler LookAt
+        float size = Mathf.Atan2(result,-result2) * 180 / Mathf.PI;//Euler LookAt
         g.transform.eulerAngles = new Vector3(0,0, size + delta);
     }
 

@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
     public void GetNewTimer()//Run Store Function
     {
         // Integer Random.Range adds 2, 3 or 4 seconds.
-        timer += Mathf.RoundToInt(Random.Range(2,5));
+        timer += Random.Range(2,5);
     }
     public void KillAllFruit()//Run Store Function
     {

@@ -81,7 +81,7 @@ public class Shop : MonoBehaviour
 
 		foreach (var item in items)               //for all items name "item"
 		{
-			var clone = (ButtonInfo) Instantiate(templeButton);  //clone instatiate button
+			var clone = Instantiate(templeButton);  //clone instatiate button
 			buttons[counter] = clone;                            // new button = clone
 			clone.imgButton.sprite = item.imgButton;             //image = image WHICH YOU WRITE IN INSPECTOR
 			clone.textPrice.text = item.textSell + item.price;   //text = user custom text + price

@@ -10,6 +10,6 @@ public class SpriteSlicer : MonoBehaviour
 	{
 		numberTrail = PlayerPrefs.GetInt("Trail" + 1);
 
-		var clone = (GameObject)Instantiate(psTrail[PlayerPrefs.GetInt("Trail" + 1)], transform.position, Quaternion.identity);
+		Instantiate(psTrail[numberTrail], transform.position, Quaternion.identity);
 	}
 }

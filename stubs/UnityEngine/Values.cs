@@ -58,7 +58,6 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
     public struct Keyframe
