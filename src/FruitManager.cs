@@ -138,10 +138,10 @@ public class FruitManager : MonoBehaviour
 
     void ShootSuperFruit(Transform t)
     {
-            float speedBomb = Random.Range(minSpeed,maxSpeed);
+            float speedFruit = Random.Range(minSpeed,maxSpeed);
             int point = Random.Range(0, points.Length);
 
-            SingleShoot(t,points[point],points[point].rotation,speedBomb);    
+            SingleShoot(t,points[point],points[point].rotation,speedFruit);    
     }
     void GetWavaFruit()
     { 

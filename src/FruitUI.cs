@@ -61,27 +61,27 @@ public class FruitUI : MonoBehaviour
         if(maxCuts > 0)
         {
             float rotate = Random.Range(-70,70);
-            int wava = 0;
-            while(wava < maxCuts)
+            int numberCut = 0;
+            while(numberCut < maxCuts)
             {
                 // flap starts at 1 and flips each piece: with maxCuts 2, the first piece moves 0.3
                 // up and is launched upward, the second moves 0.3 down and is launched downward.
                 flap *= -1;
-                GameObject cuts2 = Instantiate(cut, transform.position, parentRot.localRotation);
+                GameObject cuts = Instantiate(cut, transform.position, parentRot.localRotation);
                 if(distanceCutY > 0)
                 {
-                    cuts2.transform.position -= cuts2.transform.up * distanceCutY * flap;
+                    cuts.transform.position -= cuts.transform.up * distanceCutY * flap;
                 }
                 if(distanceCutX > 0)
                 {
-                     cuts2.transform.position += cuts2.transform.right * distanceCutX * flap;
+                     cuts.transform.position += cuts.transform.right * distanceCutX * flap;
                 }
-                cuts2.transform.localScale = objectRotate.transform.localScale;
+                cuts.transform.localScale = objectRotate.transform.localScale;
                 // spriteCut needs at least maxCuts entries, read from index 0 to maxCuts-1.
-                cuts2.GetComponent<SpriteRenderer>().sprite = spriteCut[wava];
-                cuts2.GetComponent<Rigidbody2D>().AddTorque(rotate);
-                cuts2.GetComponent<Rigidbody2D>().velocity = cuts2.transform.up * speedCut * -flap;//Get Random Velocity to Fruit Cut
-                wava++;
+                cuts.GetComponent<SpriteRenderer>().sprite = spriteCut[numberCut];
+                cuts.GetComponent<Rigidbody2D>().AddTorque(rotate);
+                cuts.GetComponent<Rigidbody2D>().velocity = cuts.transform.up * speedCut * -flap;//Get Random Velocity to Fruit Cut
+                numberCut++;
             }  
         }
     }
@@ -104,10 +104,10 @@ public class FruitUI : MonoBehaviour
         // The z angle is atan2(dx, -dy) in degrees, plus delta; with the cursor straight above, dx
         // is about 0, the angle is about 0, and up points at the cursor; with the cursor to the
         // right, the angle is about -90, which turns up toward +x.
-        float result = g.transform.position.x - pos.x - 0.1f;
-        float result2 = g.transform.position.y - pos.y - 0.1f;
-        float size = Mathf.Atan2(result,-result2) * 180 / Mathf.PI;//Euler LookAt
-        g.transform.eulerAngles = new Vector3(0,0, size + delta);
+        float distanceX = g.transform.position.x - pos.x - 0.1f;
+        float distanceY = g.transform.position.y - pos.y - 0.1f;
+        float angle = Mathf.Atan2(distanceX,-distanceY) * 180 / Mathf.PI;//Euler LookAt
+        g.transform.eulerAngles = new Vector3(0,0, angle + delta);
     }
 
     public void GetActive(bool value)//Active or Inactive Fruit prefab

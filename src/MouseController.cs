@@ -33,13 +33,13 @@ public class MouseController : MonoBehaviour
         speedY = Input.GetAxisRaw("Mouse Y");
         
         //Mouse Axis in Vector
-        Vector2 newVector = new Vector2(speedX,speedY);
+        Vector2 mouseAxis = new Vector2(speedX,speedY);
 
         if(Input.GetMouseButton(0))//Is Mouse Click
         {
            // Drags slower than magnitude 1 neither move the trail nor cut, so a held but still
            // button does nothing.
-           if(newVector.magnitude >  1)//Cge axis Mouse is > 1 MAgnitude Trail
+           if(mouseAxis.magnitude >  1)//Cge axis Mouse is > 1 MAgnitude Trail
             {
                 UpdateTrailPosition(mousePos);
                 CutFruit(mousePos);

@@ -4,7 +4,7 @@ public class SplashInfo : MonoBehaviour
 {
 	
 	private SpriteRenderer spriteRend;
-	private float alpth = 1f;
+	private float alpha = 1f;
 	
 	// Use this for initialization
 	void Start () 
@@ -15,10 +15,10 @@ public class SplashInfo : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		alpth -= (Time.deltaTime / 2);
-		spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, alpth);
+		alpha -= (Time.deltaTime / 2);
+		spriteRend.color = new Color(spriteRend.color.r, spriteRend.color.g, spriteRend.color.b, alpha);
 		
-		if (alpth <= 0)
+		if (alpha <= 0)
 		{
 			Destroy(gameObject);
 		}
