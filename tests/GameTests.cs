@@ -160,7 +160,7 @@ public class GameTests
         Engine.Load(0);
         Press("Store");
         Click("Item", 2);
-        FruitManager manager = Level();
+        Level();
         TrailRenderer trail = Object.FindObjectOfType<TrailRenderer>();
         Assert.Equal("Ice Trail", trail.name);
         Swipe(new Vector3(2, 1, 0));

@@ -19,7 +19,7 @@ namespace UnityEngine
         static bool building;
         public static bool quit;
 
-        public static IEnumerable<GameObject> Scene => objects.Where(g => g.activeInHierarchy).ToList();
+        public static IEnumerable<GameObject> Scene => objects.Where(g => g.activeInHierarchy);
 
         public static void Register(params (string name, Action build)[] buildList) => scenes = buildList.ToList();
 

@@ -47,10 +47,7 @@ namespace UnityEngine
         public static Color green => new Color(0, 1, 0);
         public static Color cyan => new Color(0, 1, 1);
         public static Color Lerp(Color from, Color to, float t)
-        {
-            t = Math.Clamp(t, 0, 1);
-            return new Color(Mathf.Lerp(from.r, to.r, t), Mathf.Lerp(from.g, to.g, t), Mathf.Lerp(from.b, to.b, t), Mathf.Lerp(from.a, to.a, t));
-        }
+            => new Color(Mathf.Lerp(from.r, to.r, t), Mathf.Lerp(from.g, to.g, t), Mathf.Lerp(from.b, to.b, t), Mathf.Lerp(from.a, to.a, t));
     }
 
     public static class Mathf
